@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Valbetra.Dornezo.Configurator.Models;
 using Valbetra.Dornezo.Configurator.Policy;
 using Valbetra.Dornezo.Configurator.Properties;
-using Valbetra.Dornezo.Configurator.Security;
 using Valbetra.Dornezo.Core;
 using Valbetra.Dornezo.Rtdb;
 using Valbetra.Dornezo.Rtdb.Logs;

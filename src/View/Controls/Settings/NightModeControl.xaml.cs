@@ -2,7 +2,6 @@ using MessageBox = System.Windows.Forms.MessageBox;
 using Point = System.Windows.Point;
 using System.Windows;
 using System.Windows.Controls;
-using Valbetra.Dornezo.Configurator.Security;
 
 namespace Valbetra.Dornezo.Configurator.View.Controls.Settings
 {
