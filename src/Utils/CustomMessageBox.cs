@@ -9,8 +9,7 @@ namespace Valbetra.Dornezo.Configurator.Utils
     {
         public static MessageBoxResult Show(string text, string caption, MessageBoxButton button = MessageBoxButton.OK)
         {
-            var owner = Application.Current == null ? null : Application.Current.MainWindow;
-            return owner == null ? MessageBox.Show(text, caption, button) : MessageBox.Show(owner, text, caption, button);
+            return MessageBox.Show(Application.Current.MainWindow, text, caption, button);
         }
     }
 }

@@ -18,15 +18,12 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         public TrandViewModel(string name, ParameterNames parameter, Color color, CitizenId citizenId, string toolTip = null)
         {
             this.name = name;
-            this.Parameter = parameter;
             this.Color = color;
             this.CitizenId = citizenId;
             this.ToolTip = toolTip;
         }
 
         public event Action<bool> Taken;
-
-        public ParameterNames Parameter { get; private set; }
 
         public Color Color { get; private set; }
 
