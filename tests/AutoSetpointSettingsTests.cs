@@ -74,6 +74,19 @@ namespace Lordatix.Tests
         }
 
         [Fact]
+        public void AWriteLeavesTheLevelTableAsItWas()
+        {
+            this.demand.Voc.IsMedium = true;
+            this.demand.CO2.IsMedium = true;
+            this.demand.GetRtdbData();
+
+            ReadPpm(700, 700, 700, 650, 650, 650);
+
+            Assert.Equal((VocSetPointKind)(-1), this.demand.Voc.Selected);
+            Assert.Equal((VocSetPointKind)(-1), this.demand.CO2.Selected);
+        }
+
+        [Fact]
         public void AvailabilityFollowsTheComponentWords()
         {
             this.dataManager.Update(new[]

@@ -58,6 +58,20 @@ namespace Lordatix.Tests
             this.fireDumper.TimeOfTest = new TimeSpan(6, 15, 0);
 
             Assert.Equal(new DateTime(2004, 1, 4, 6, 15, 0).ConvertToUnixTimestamp(), Written(ParameterNames.paramSysFPCMonthTime));
+
+            uint mondayLater = new DateTime(2026, 12, 14, 10, 30, 0).ConvertToUnixTimestamp();
+            this.dataManager.Update(new[] { Raw(ParameterNames.paramSysFPCMonthTime, mondayLater) });
+
+            Assert.Equal((int)DayOfWeek.Monday, this.fireDumper.DayOfTest);
+            Assert.Equal(monday, Written(ParameterNames.paramSysFPCMonthTime));
+        }
+
+        [Fact]
+        public void WhatIsShownBeforeTheDeviceAnswersIsWhatIsWritten()
+        {
+            Assert.True(this.fireDumper.EnaFPC1 && this.fireDumper.EnaFPC4);
+            Assert.Equal(0x01010101u, Written(ParameterNames.ParamSysFPC));
+            Assert.Equal(new DateTime(2004, 1, 4).ConvertToUnixTimestamp(), Written(ParameterNames.paramSysFPCMonthTime));
         }
 
         [Fact]

@@ -187,19 +187,21 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 sp = rh.Value;
             }
 
-            // Recomputed on every write, so the ppm values sent follow the current selection.
-            currentSetpointState = GetTableColumn();
-            currentSetpointStateCO2 = GetTableColumnCO2();
+            // Recomputed on every write, so the ppm values sent follow the current selection. They
+            // are kept in locals: the fields must not point at a column of the table, which the
+            // next VocSetpoint notification would overwrite.
+            Table.Collumn vocColumn = GetTableColumn();
+            Table.Collumn co2Column = GetTableColumnCO2();
 
             return new[]
             {
                 new ParameterRawData(ParameterNames.RhSetpoint, RtdbDataConverter.ToRaw((int)sp)),
-                new ParameterRawData(ParameterNames.CO2Ppm1Unit, RtdbDataConverter.ToRaw(currentSetpointStateCO2.Co2.Ppm1)), 
-                new ParameterRawData(ParameterNames.CO2Ppm2Unit, RtdbDataConverter.ToRaw(currentSetpointStateCO2.Co2.Ppm2)), 
-                new ParameterRawData(ParameterNames.CO2Ppm3Unit, RtdbDataConverter.ToRaw(currentSetpointStateCO2.Co2.Ppm3)), 
-                new ParameterRawData(ParameterNames.VocPpm1External, RtdbDataConverter.ToRaw(currentSetpointState.Voc.Ppm1)), 
-                new ParameterRawData(ParameterNames.VocPpm2External, RtdbDataConverter.ToRaw(currentSetpointState.Voc.Ppm2)), 
-                new ParameterRawData(ParameterNames.VocPpm3External, RtdbDataConverter.ToRaw(currentSetpointState.Voc.Ppm3))
+                new ParameterRawData(ParameterNames.CO2Ppm1Unit, RtdbDataConverter.ToRaw(co2Column.Co2.Ppm1)), 
+                new ParameterRawData(ParameterNames.CO2Ppm2Unit, RtdbDataConverter.ToRaw(co2Column.Co2.Ppm2)), 
+                new ParameterRawData(ParameterNames.CO2Ppm3Unit, RtdbDataConverter.ToRaw(co2Column.Co2.Ppm3)), 
+                new ParameterRawData(ParameterNames.VocPpm1External, RtdbDataConverter.ToRaw(vocColumn.Voc.Ppm1)), 
+                new ParameterRawData(ParameterNames.VocPpm2External, RtdbDataConverter.ToRaw(vocColumn.Voc.Ppm2)), 
+                new ParameterRawData(ParameterNames.VocPpm3External, RtdbDataConverter.ToRaw(vocColumn.Voc.Ppm3))
             };
         }
         private Table.Collumn GetTableColumn()

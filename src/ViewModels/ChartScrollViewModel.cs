@@ -147,7 +147,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 newValuer = 0;
             }
 
-
+            Int32 lastPage = this.maximum;
             this.maximum = newValuer;
 
             if (this.value > this.maximum)
@@ -155,9 +155,9 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 this.value = this.maximum;
             }
 
-            // A thumb one page before the end is moved to the last page, so a view that follows
-            // the newest data stays on the end when a page is added.
-            if (this.value == (this.maximum - 1))
+            // A thumb on the last page is moved to the new last page when a page is added, so a
+            // view that follows the newest data stays on the end.
+            if (this.value == lastPage && this.value == (this.maximum - 1))
             {
                 this.value = this.maximum;
             }

@@ -38,13 +38,15 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             : base(CitizenId.SettingFireDumper, ResetSettingsAvailable.Allowed)
         {
 
-            // Defaults shown until the device sends values: monthly test and all four channels
-            // enabled.
+            // Defaults shown until the device sends values: monthly test on Sunday at 00:00 and all
+            // four channels enabled. The enable setters put their bits into FPCValue, so a write
+            // sends what is shown.
             isFPCMonthTest = true;
-            enaFPC1 = true;
-            enaFPC2 = true;
-            enaFPC3 = true;
-            enaFPC4 = true;
+            DateOfTest = new DateTime(2004, 1, 4);
+            EnaFPC1 = true;
+            EnaFPC2 = true;
+            EnaFPC3 = true;
+            EnaFPC4 = true;
 
             // Create the load command
             loadCmd = new RelayCommand(OnLoad, CanLoad);
@@ -209,8 +211,9 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             set {
                 if (timeOfTest != value) {
                     timeOfTest = value;
-                    // The day of month is kept, so the weekday chosen in DayOfTest stays the same.
-                    DateOfTest = new DateTime(2004, 1, DateOfTest.Day, timeOfTest.Hours, timeOfTest.Minutes, timeOfTest.Seconds);
+                    // The date is kept, so the weekday chosen in DayOfTest, or read from the device,
+                    // stays the same.
+                    DateOfTest = new DateTime(DateOfTest.Year, DateOfTest.Month, DateOfTest.Day, timeOfTest.Hours, timeOfTest.Minutes, timeOfTest.Seconds);
                     RaisePropertyChanged("TimeOfTest");
                 }
             }

@@ -393,7 +393,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 if(this.statistic.EntryCount > 0)
                 {
                     // Any exception leaves the figures set so far and a possibly partly reloaded
-                    // chart, and no message is shown.
+                    // chart, and is reported with its message.
                     try
                     {
                         var first = this.storage.Entries.First();
@@ -407,8 +407,9 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                         this.statistic.MaxEntryCount = this.storage.MaxCount;
                         ReloadViewLog();
                     }
-                    catch(Exception)
+                    catch(Exception ex)
                     {
+                        CustomMessageBox.Show(ex.Message, Resources.ErrorMessageDialogTitel);
                     }
                 }                
                 // Raised for every non-null storage, including an empty one.
