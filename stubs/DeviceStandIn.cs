@@ -32,26 +32,26 @@ namespace Valbetra.Dornezo.Rtdb
         {
             foreach (var line in File.ReadAllLines(path))
             {
-                var f = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                if (f.Length == 0 || f[0].StartsWith("#"))
+                var fields = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                if (fields.Length == 0 || fields[0].StartsWith("#"))
                 {
                     continue;
                 }
-                switch (f[0])
+                switch (fields[0])
                 {
-                    case "clock": this.clockOffset = double.Parse(f[1], Culture); break;
-                    case "capacity": this.capacity = int.Parse(f[1], Culture); break;
-                    case "param": this.parameters[(ParameterNames)Enum.Parse(typeof(ParameterNames), f[1])] = ParseRaw(f[2]); break;
-                    case "history": this.history.Add(Entry(DateTime.ParseExact(f[1], TimeFormat, Culture), f.Skip(2).ToArray())); break;
-                    case "live": this.live = f.Skip(1).ToArray(); break;
+                    case "clock": this.clockOffset = double.Parse(fields[1], Culture); break;
+                    case "capacity": this.capacity = int.Parse(fields[1], Culture); break;
+                    case "param": this.parameters[(ParameterNames)Enum.Parse(typeof(ParameterNames), fields[1])] = ParseRaw(fields[2]); break;
+                    case "history": this.history.Add(Entry(DateTime.ParseExact(fields[1], TimeFormat, Culture), fields.Skip(2).ToArray())); break;
+                    case "live": this.live = fields.Skip(1).ToArray(); break;
                     case "fpc":
                         this.fpcTests.Add(new FPCTestLogEntry
                         {
-                            TimeStamp = DateTime.ParseExact(f[1], TimeFormat, Culture),
-                            FPC1 = int.Parse(f[2], Culture),
-                            FPC2 = int.Parse(f[3], Culture),
-                            FPC3 = int.Parse(f[4], Culture),
-                            FPC4 = int.Parse(f[5], Culture)
+                            TimeStamp = DateTime.ParseExact(fields[1], TimeFormat, Culture),
+                            FPC1 = int.Parse(fields[2], Culture),
+                            FPC2 = int.Parse(fields[3], Culture),
+                            FPC3 = int.Parse(fields[4], Culture),
+                            FPC4 = int.Parse(fields[5], Culture)
                         });
                         break;
                     default: throw new FormatException("Unknown line in " + path + ": " + line);

@@ -172,27 +172,27 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         public IEnumerable<ParameterRawData> GetRtdbData()
         {
             // A disabled setpoint is sent as 0, matching how the device reports it.
-            int val1 = 0;
+            int supplyAirSetpoint = 0;
             if(supplyAirTemp.IsEnabled)
             {
                 // Math.Round rounds halves to even: 21.5 gives 22, and 22.5 also gives 22.
-                val1 = (int)Math.Round(supplyAirTemp.Value);
+                supplyAirSetpoint = (int)Math.Round(supplyAirTemp.Value);
             }
-            int val2 = 0;
+            int extractAirSetpoint = 0;
             if(extractAirTemp.IsEnabled)
             {
-                val2 = (int)Math.Round(extractAirTemp.Value);
+                extractAirSetpoint = (int)Math.Round(extractAirTemp.Value);
             }
-            int val3 = 0;
+            int roomSetpoint = 0;
             if(roomTemp.IsEnabled)
             {
-                val3 = (int)Math.Round(roomTemp.Value);
+                roomSetpoint = (int)Math.Round(roomTemp.Value);
             }
             return new[]
             {
-                new ParameterRawData(ParameterNames.CurrentAfterHeaterT2SetPoint, RtdbDataConverter.ToRaw(val1)), 
-                new ParameterRawData(ParameterNames.CurrentAfterHeaterT3SetPoint, RtdbDataConverter.ToRaw(val2)), 
-                new ParameterRawData(ParameterNames.CurrentAfterHeaterT5SetPoint, RtdbDataConverter.ToRaw(val3))
+                new ParameterRawData(ParameterNames.CurrentAfterHeaterT2SetPoint, RtdbDataConverter.ToRaw(supplyAirSetpoint)), 
+                new ParameterRawData(ParameterNames.CurrentAfterHeaterT3SetPoint, RtdbDataConverter.ToRaw(extractAirSetpoint)), 
+                new ParameterRawData(ParameterNames.CurrentAfterHeaterT5SetPoint, RtdbDataConverter.ToRaw(roomSetpoint))
             };
         }
     }

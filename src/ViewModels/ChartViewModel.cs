@@ -83,7 +83,7 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         {
             // Read once when constructed; the bypass titles below do not follow later changes of
             // this value.
-            uint Asi = Valbetra.Dornezo.Configurator.Models.SystemNumberRtdbDataHandler.BypassState;
+            uint bypassState = Valbetra.Dornezo.Configurator.Models.SystemNumberRtdbDataHandler.BypassState;
 
             this.graphs = new ObservableCollection<CharNormalDataModel>();
             this.source = new List<CharNormalDataModel>();
@@ -97,10 +97,10 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             //旁路状态命名
             string strBypassF = Valbetra.Dornezo.Configurator.Properties.Resources.Plot_BypassFTitle;
             string strBypassR = Valbetra.Dornezo.Configurator.Properties.Resources.Plot_BypassRTitle;
-            string strBypassA = Valbetra.Dornezo.Configurator.Properties.Resources.Plot_Fan1TahoTitleA;
-            string strBypassB = Valbetra.Dornezo.Configurator.Properties.Resources.Plot_Fan2TahoTitleA;
+            string strFan1Title = Valbetra.Dornezo.Configurator.Properties.Resources.Plot_Fan1TahoTitleA;
+            string strFan2Title = Valbetra.Dornezo.Configurator.Properties.Resources.Plot_Fan2TahoTitleA;
             // With value 0x01 the F and R bypass titles are swapped.
-            if (Asi == 0x01)/*旁路A在左B在右*/
+            if (bypassState == 0x01)/*旁路A在左B在右*/
             {
                 strBypassF = Valbetra.Dornezo.Configurator.Properties.Resources.Plot_BypassRTitle;
                 strBypassR = Valbetra.Dornezo.Configurator.Properties.Resources.Plot_BypassFTitle;
@@ -118,8 +118,8 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                             new TrandViewModel(Valbetra.Dornezo.Configurator.Properties.Resources.Plot_T4TemperatureTitle, ParameterNames.HVD_OUT_TW0_TEMP_RES_PARAM, ToColor(0xFF3300), CitizenId.TrandRamIdxT4),
                             new TrandViewModel(Valbetra.Dornezo.Configurator.Properties.Resources.Plot_Press1InVoltTitle, ParameterNames.HVD_PRESSIN1_VALUE_PARAM, ToColor(0x6600CC), CitizenId.TrandHALPressIN1),
                             new TrandViewModel(Valbetra.Dornezo.Configurator.Properties.Resources.Plot_Press2InVoltTitle, ParameterNames.HVD_PRESSIN2_VALUE_PARAM, ToColor(0x333399), CitizenId.TrandHALPressIN2),
-                            new TrandViewModel(strBypassA, ParameterNames.HVD_FAN_1_RPM_PARAM, ToColor(0x3300FF), CitizenId.TrandHALTaho1),
-                            new TrandViewModel(strBypassB, ParameterNames.HVD_FAN_2_RPM_PARAM, ToColor(0x336699), CitizenId.TrandHALTaho2),
+                            new TrandViewModel(strFan1Title, ParameterNames.HVD_FAN_1_RPM_PARAM, ToColor(0x3300FF), CitizenId.TrandHALTaho1),
+                            new TrandViewModel(strFan2Title, ParameterNames.HVD_FAN_2_RPM_PARAM, ToColor(0x336699), CitizenId.TrandHALTaho2),
                             new TrandViewModel(Valbetra.Dornezo.Configurator.Properties.Resources.Plot_RH3CorrectedTitle, ParameterNames.HVD_RH3CORRECTED_PARAM, ToColor(0x999900), CitizenId.TrandRamIdxRh3Corrected),
                             new TrandViewModel(Valbetra.Dornezo.Configurator.Properties.Resources.Plot_VOC, ParameterNames.HVD_PARAM_VOC_RESS, ToColor(0x666666), CitizenId.TrandVOC),
                             new TrandViewModel(Valbetra.Dornezo.Configurator.Properties.Resources.Plot_HAC_CO2Tltle, ParameterNames.HVD_PARAM_HAC_CO2_VAL, ToColor(0x000000), CitizenId.TrandHACCO2Val),

@@ -42,14 +42,14 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         /// <summary>
         /// 曲线被选择或取消时触发事件
         /// </summary>
-        /// <param name="obj"></param>
-        private void TrandTaken(bool obj)
+        /// <param name="isTaken"></param>
+        private void TrandTaken(bool isTaken)
         {
             // View is set from outside and must be assigned before the curve is toggled, or this
             // line throws. Hidden, not Collapsed, is used.
-            this.View.Visibility = obj ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
+            this.View.Visibility = isTaken ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
             // A curve that is switched off also loses its selection.
-            if (!obj && this.IsSelected)
+            if (!isTaken && this.IsSelected)
             {
                 this.IsSelected = false;
             }

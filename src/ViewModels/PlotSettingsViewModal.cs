@@ -86,59 +86,59 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
                 var mask= dataManager.HistoryRecordMask.Value;
 
                 // Loop over all trands
-                foreach (var num in Enumerable.Range(2, 16))
+                foreach (var bit in Enumerable.Range(2, 16))
                 {
-                    switch (num)
+                    switch (bit)
                     {
                         case 2:
                             // Bits 2 and 3 belong to the digital inputs at the end of the array.
-                            trands[14].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[14].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 3:
-                            trands[15].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[15].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 4:
                             // From here on, bit n maps to trend n minus 4.
-                            trands[0].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[0].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 5:
-                            trands[1].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[1].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 6:
-                            trands[2].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[2].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 7:
-                            trands[3].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[3].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 8:
-                            trands[4].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[4].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 9:
-                            trands[5].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[5].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 10:
-                            trands[6].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[6].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 11:
-                            trands[7].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[7].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 12:
-                            trands[8].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[8].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 13:
-                            trands[9].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[9].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 14:
-                            trands[10].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[10].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 15:
-                            trands[11].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[11].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 16:
-                            trands[12].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[12].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
                         case 17:
-                            trands[13].IsTaken = (mask >> num & 0x1) == 1;
+                            trands[13].IsTaken = (mask >> bit & 0x1) == 1;
                             break;
 
                         default:
