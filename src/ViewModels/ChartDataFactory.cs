@@ -363,9 +363,9 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             {
                 return (MaxVolt);
             }
-            else if (value < 0)
+            else if (value < MinVolt)
             {
-                return (0);
+                return (MinVolt);
             }
 
             return value;

@@ -208,10 +208,9 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         /// <param name="part">图表页索引</param>
         private void ScrollVmSlide(int part)
         {
-            Int32 src_begin_idx = 0;
             // Page p covers source items p*20 to p*20+19. A timestamp is shown only if its item
             // exists; a partly filled last page shows the placeholder as its end.
-            src_begin_idx = part * ChartScrollViewModel.PartSize;
+            Int32 src_begin_idx = part * ChartScrollViewModel.PartSize;
             Int32 src_end_idx = src_begin_idx + ChartScrollViewModel.PartSize;
             this.BeginPartTimeStamp = (this.source.Count > src_begin_idx) ? this.source[src_begin_idx].TimeStampValue.ToString("yyyy.MM.dd HH:mm:ss") : ZeroTimeStamp;
             this.EndPartTimeStamp = (this.source.Count >= src_end_idx) ? this.source[src_end_idx-1].TimeStampValue.ToString("yyyy.MM.dd HH:mm:ss") : ZeroTimeStamp;
@@ -232,13 +231,11 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
             // DateTime.MinValue, which keeps the x-axis width fixed.
             graphs.Clear();
             Int32 part_begin_idx = part * ChartScrollViewModel.PartSize;
-            Int32 src_idx;
             for (int idx = part_begin_idx, lim = part_begin_idx + ChartScrollViewModel.PartSize + 1; idx < lim; ++idx)
             {
-                src_idx = idx;
-                if (this.source.Count > src_idx)
+                if (this.source.Count > idx)
                 {
-                    this.graphs.Add(source[src_idx]);                        
+                    this.graphs.Add(source[idx]);                        
                 }
                 else
                 {

@@ -169,8 +169,6 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
 
         public override void OnReset()
         {
-            var customerSettings = systemSettings.CustomerSettings;
-            var typeReset = customerSettings.TypeReset;
         }
 
         private int dayOfTest;
