@@ -25,8 +25,9 @@ namespace Valbetra.Dornezo.Configurator.ViewModels
         {
             this.device = device;
             this.dataManager = new DataManager();
-            // The chart takes the bypass state from the system number when it is made.
-            Read();
+            // The chart takes the bypass state from the system number when it is made, so that
+            // alone is read before; the full read follows once every part listens.
+            this.dataManager.Update(this.device.Read(new[] { ParameterNames.SystemNumber }));
 
             this.fireDumper = new FireDumperViewModel();
             this.Settings = new SettingsViewModel(device, this.dataManager,
